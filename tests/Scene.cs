@@ -1,0 +1,73 @@
+// Helpers that build objects as a loaded scene holds them, and give each test a fresh world.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Scene : IDisposable
+{
+    protected Scene()
+    {
+        Host.Reset();
+        typeof(GameManager).TypeInitializer.Invoke(null, null);
+        ES2.folder = Path.Combine(Path.GetTempPath(), "es2-test-" + Guid.NewGuid());
+        SceneManager.LoadScene("GamePlay");
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        if (Directory.Exists(ES2.folder)) Directory.Delete(ES2.folder, true);
+    }
+
+    /// <summary>An object with components whose inspector fields are set before its Awake.</summary>
+    protected static GameObject Build(string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        foreach (var t in components)
+        {
+            var c = typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
+            if (c is MonoBehaviour b) Fill(b);
+        }
+        return go;
+    }
+
+    /// <summary>Fills each empty inspector field with a new object, and arrays with ten.</summary>
+    static void Fill(MonoBehaviour b)
+    {
+        foreach (var f in b.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.GetValue(b) == null))
+        {
+            var t = f.FieldType;
+            if (t.IsArray)
+            {
+                var a = Array.CreateInstance(t.GetElementType(), 10);
+                for (int i = 0; i < 10; i++) a.SetValue(Make(t.GetElementType(), f.Name + i), i);
+                f.SetValue(b, a);
+            }
+            else f.SetValue(b, Make(t, f.Name));
+        }
+    }
+
+    static object Make(Type t, string name)
+    {
+        if (t == typeof(GameObject)) return new GameObject(name);
+        if (t == typeof(Transform)) return new GameObject(name).transform;
+        if (t == typeof(AudioClip)) return new AudioClip { name = name };
+        if (!typeof(MonoBehaviour).IsAssignableFrom(t)) return null;
+        return Build(name, t).GetComponent<MonoBehaviour>();
+    }
+
+    protected static GameObject Audio()
+    {
+        var audio = Build("Audio", typeof(AudioSource), typeof(AudioController));
+        audio.tag = "Audio";
+        audio.SetActive(true);
+        return audio;
+    }
+}
