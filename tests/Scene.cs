@@ -1,5 +1,6 @@
 // Helpers that build objects as a loaded scene holds them, and give each test a fresh world.
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,9 +15,19 @@ public abstract class Scene : IDisposable
     protected Scene()
     {
         Host.Reset();
-        typeof(GameManager).TypeInitializer.Invoke(null, null);
+        ResetGameManager();
         ES2.folder = Path.Combine(Path.GetTempPath(), "es2-test-" + Guid.NewGuid());
         SceneManager.LoadScene("GamePlay");
+    }
+
+    static readonly FieldInfo[] state = typeof(GameManager).GetFields();
+    static readonly object[] start = state.Select(f => f.GetValue(null)).ToArray();
+
+    /// <summary>GameManager's starting values, as at a new launch.</summary>
+    protected static void ResetGameManager()
+    {
+        for (int i = 0; i < state.Length; i++)
+            state[i].SetValue(null, start[i] is Array a ? a.Clone() : start[i] is IList ? Activator.CreateInstance(start[i].GetType()) : start[i]);
     }
 
     public void Dispose()
