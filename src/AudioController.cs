@@ -11,14 +11,14 @@ public class AudioController : MonoBehaviour {
     public AudioClip soundButton;
     public AudioClip soundEatItem;
     public AudioClip soundWinner;
-    private AudioSource soundEffect;
+    public AudioSource SoundEffect;
 
     void Awake()
     {
         Instance = this;
         MusicBackground = GetComponent<AudioSource>();
         MusicBackground.mute = GameManager.key_music == 0;
-        soundEffect = gameObject.AddComponent<AudioSource>();
+        SoundEffect = gameObject.AddComponent<AudioSource>();
     }
 
     public void SoundButtonAllGame()
@@ -40,7 +40,7 @@ public class AudioController : MonoBehaviour {
     {
         if (GameManager.key_sound == 1)
         {
-            soundEffect.PlayOneShot(clip);
+            SoundEffect.PlayOneShot(clip);
         }
     }
 }

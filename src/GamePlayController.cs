@@ -174,8 +174,8 @@ public class GamePlayController : MonoBehaviour {
 		if (GameManager.Tutorial == 0) {
 			GameManager.Tutorial++;
 		}
-		// Stage is advanced before the wait and the save so Next, the unlock check and the bonus
-		// lookup all see the following level; the cap keeps it at 60.
+		// Stage is advanced before the wait and the save so the unlock check and the save see the
+		// following level; the cap keeps it at 60.
 		if (GameManager.stage < 60) {
 			GameManager.stage++;
 		}
@@ -207,13 +207,11 @@ public class GamePlayController : MonoBehaviour {
 		texhMeshWinLose[1].text = GameManager.TotalgoldStage.ToString();
 		texhMeshWinLose[1].Commit();
 		if (!GameManager.isHard) {
-			// Indexed by the already-incremented stage, so this reads the entry of the level after
-			// the one just cleared (stage 5 won gives stage 6, index 5); at stage 60 it stays 60
-			// and reads index 59.
-			if (GameManager.BonusStage [GameManager.stage - 1] == -1) {
+			// Indexed by the stage just played, localStage, since stage has already moved on.
+			if (GameManager.BonusStage [localStage - 1] == -1) {
 				// A value of -1 marks a stage never cleared; raising it to 0 pays the full bonus
 				// once and makes later clears take the reduced path.
-				GameManager.BonusStage [GameManager.stage - 1]++;
+				GameManager.BonusStage [localStage - 1]++;
 			}
 			else {
 				// A repeat clear pays a fifth of the table bonus with integer division, e.g. 1500
@@ -222,8 +220,8 @@ public class GamePlayController : MonoBehaviour {
 			}
 		}
 		else{ // chế độ khó
-			if(GameManager.BonusStageHard[GameManager.stage - 1] == -1){
-				GameManager.BonusStageHard[GameManager.stage - 1]++;
+			if(GameManager.BonusStageHard[localStage - 1] == -1){
+				GameManager.BonusStageHard[localStage - 1]++;
 			}else{
 				Bonus = localBonus / 5;
 			}

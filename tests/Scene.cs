@@ -81,4 +81,19 @@ public abstract class Scene : IDisposable
         audio.SetActive(true);
         return audio;
     }
+
+    /// <summary>The GamePlay scene: Audio, the named buttons with colliders, a GamePlayController, its first frame.</summary>
+    protected static GamePlayController Stage(int stage)
+    {
+        GameManager.stage = stage;
+        Audio();
+        foreach (var n in new[] { "Attack", "Skill1", "Skill2", "HelpHealth", "Pause", "replay", "Slide", "HelpBigHealth" })
+            new GameObject(n).AddComponent<Collider>();
+        var go = Build("GamePlay", typeof(GamePlayController));
+        var gp = go.GetComponent<GamePlayController>();
+        foreach (var panel in new[] { gp.systemPause, gp.systemWin, gp.HandTutorial, gp.DOG }) panel.SetActive(false);
+        go.SetActive(true);
+        Host.Frame(1f / 60);
+        return gp;
+    }
 }
