@@ -34,8 +34,8 @@ public class BoneMovementData
         this.velocity        = Random.Range(0.1f, 0.2f);
 
         this.angleCos        = Mathf.Cos(angle);
-        // The slope term is taken from the tangent of velocity, not of angle.
-        this.angleTan        = Mathf.Tan(velocity);
+        // The slope term is the tangent of the launch angle.
+        this.angleTan        = Mathf.Tan(angle);
         // This is the parabola's curvature, -g / (2 v^2 cos^2 a). It is always zero or negative;
         // near a = PI/2, cos approaches 0 and the value becomes very large.
         this.motion_b        = -1f * gravity / (2f * Mathf.Pow(velocity, 2f) * Mathf.Pow(Mathf.Cos(angle), 2f));
