@@ -370,9 +370,8 @@ public class ShopController : MonoBehaviour
             }
 
         }
-        // Moves the tutorial hand only once, counted by tutorialShop. This check uses > 9000,
-        // while Start uses >= 9000.
-        if (GameManager.Tutorial == 3 && GameManager.TotalCoin > 9000 && tutorialShop == 0)
+        // Moves the tutorial hand only once, counted by tutorialShop, with the same >= 9000 as Start.
+        if (GameManager.Tutorial == 3 && GameManager.TotalCoin >= 9000 && tutorialShop == 0)
         {
             tutorialShop++;
             HandTutorial[4].SetActive(false);
