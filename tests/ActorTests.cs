@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Spine;
 using Spine.Unity;
@@ -159,17 +158,20 @@ public class ActorTests : Scene
         stick.GetComponent<SkeletonAnimation>().skeletonDataAsset = new SkeletonDataAsset { scale = 0.5f, slots = new[] { "weapon" } };
         var equipment = stick.GetComponent<EquipmentController>();
         (equipment.atlasAsset, equipment.attachments, equipment.typeOfWeapon) = (atlas, pairs, 2);
-        float Width(GameObject go) => ((RegionAttachment)go.GetComponent<SkeletonAnimation>().skeleton.FindSlot("weapon").Attachment).Width;
+        (float, float) Size(GameObject go)
+        {
+            var a = (RegionAttachment)go.GetComponent<SkeletonAnimation>().skeleton.FindSlot("weapon").Attachment;
+            return (a.Width, a.Height);
+        }
         GameManager.levelUpgrade[2] = 3;
         stick.SetActive(true);
         Host.Frame(0.01f);
-        Assert.Equal(20, Width(stick));
-        Assert.Equal(10, ((RegionAttachment)stick.GetComponent<SkeletonAnimation>().skeleton.FindSlot("weapon").Attachment).Height);
+        Assert.Equal((20f, 10f), Size(stick));
         GameManager.levelUpgrade[2] = -1;
         Host.Frame(0.01f);
-        Assert.Equal(5, Width(stick));
+        Assert.Equal((5f, 10f), Size(stick));
 
-        foreach (var (map, width) in new[] { (1, 5), (4, 20), (7, 25) })
+        foreach (var (map, width) in new[] { (1, 5f), (4, 20f), (7, 25f) })
         {
             GameManager.map = map;
             var enemy = Build("Enemy", typeof(SkeletonAnimation), typeof(EquipmentEnemyController));
@@ -179,7 +181,7 @@ public class ActorTests : Scene
             skin.attachments = new[] { new EquipmentEnemyController.SlotRegionPair { slot1 = "weapon", region = pairs[0].region } };
             enemy.SetActive(true);
             Host.Frame(0.01f);
-            Assert.Equal(width, Width(enemy));
+            Assert.Equal((width, 10f), Size(enemy));
         }
     }
 

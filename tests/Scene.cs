@@ -74,12 +74,11 @@ public abstract class Scene : IDisposable
         return Build(name, t).GetComponent<MonoBehaviour>();
     }
 
-    protected static GameObject Audio()
+    protected static void Audio()
     {
         var audio = Build("Audio", typeof(AudioSource), typeof(AudioController));
         audio.tag = "Audio";
         audio.SetActive(true);
-        return audio;
     }
 
     /// <summary>The GamePlay scene: Audio, the named buttons with colliders, a GamePlayController, its first frame.</summary>
