@@ -15,12 +15,21 @@ public class EnemyController : MonoBehaviour {
         {
             isDeath = true;
             GameManager.numberKill++;
-            GameManager.AllEnemy.Remove(gameObject);
             if (gameObject.tag == "Boss")
             {
                 GameManager.isBossDeath = true;
                 FindObjectOfType<GamePlayController>().Win();
             }
+        }
+    }
+
+    // A dead enemy leaves AllEnemy on its next frame, so a blast walking that list by index
+    // skips none of the enemies it hits.
+    void Update()
+    {
+        if (isDeath)
+        {
+            GameManager.AllEnemy.Remove(gameObject);
             Destroy(gameObject);
         }
     }

@@ -21,9 +21,9 @@ public class GameManager {
     public static int key_stage = 1;
     public static int key_stageHard = 1;
     public static int Tutorial;
-    // One entry per stage; -1 is a stage never cleared.
-    public static int[] BonusStage = Enumerable.Repeat(-1, 60).ToArray();
-    public static int[] BonusStageHard = Enumerable.Repeat(-1, 60).ToArray();
+    // One entry per stage, stages 1 to 60 and the endless stage 61; -1 is a stage never cleared.
+    public static int[] BonusStage = Enumerable.Repeat(-1, 61).ToArray();
+    public static int[] BonusStageHard = Enumerable.Repeat(-1, 61).ToArray();
     public static int numberHealth;
     public static int numberBigHealth;
     public static int TotalCoin;

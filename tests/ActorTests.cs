@@ -137,6 +137,7 @@ public class ActorTests : Scene
         Assert.Equal("muyeshengfeng01", katana.GetComponent<tk2dSprite>().spriteName);
 
         var near = Enemy("Enemy", 0, 1.5f);
+        foreach (var x in new[] { -1, 0, 1 }) Enemy("Enemy", x, 1).health = 1000;
         var edge = Enemy("Enemy", -2, 0);
         var blast = Shot(10);
         blast.EffButllet4Cross.SetActive(false);
@@ -144,6 +145,9 @@ public class ActorTests : Scene
         Assert.True(blast == null);
         Assert.Equal(100000 - 2 * 23236, near.health);
         Assert.Equal(100000, edge.health);
+        Assert.Equal(3, GameManager.numberKill);
+        Host.Frame(0.01f);
+        Assert.Equal(new[] { near.gameObject, edge.gameObject }, GameManager.AllEnemy);
         Assert.NotNull(GameObject.Find("EffButllet4Cross(Clone)"));
         Host.Run(0.8f);
         Assert.Null(GameObject.Find("EffButllet4Cross(Clone)"));

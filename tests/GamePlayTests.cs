@@ -155,10 +155,12 @@ public class GamePlayTests : Scene
         Assert.Equal(20000, Clear(59));
         Assert.Equal(30000, Clear(60));
         Assert.Equal(60, GameManager.key_stage);
+        Assert.Equal((0, 0), (Clear(61), GameManager.BonusStage[60]));
         GameManager.isHard = true;
         Assert.Equal(500, Clear(5));
         Assert.Equal(100, Clear(5));
         Assert.Equal(6, GameManager.key_stageHard);
+        Assert.Equal((0, 0), (Clear(61), GameManager.BonusStageHard[60]));
     }
 
     [Fact]
@@ -236,16 +238,18 @@ public class GamePlayTests : Scene
         gp.SinhStage1();
         Assert.Equal(2, GameManager.AllEnemy.Count);
         Assert.All(GameManager.AllEnemy, e => Assert.Equal(new Vector3(3, 1, 0), e.transform.position));
-        var first = GameManager.AllEnemy[0];
-        first.GetComponent<EnemyController>().Hit_Player(60, true, 2);
+        var first = GameManager.AllEnemy[0].GetComponent<EnemyController>();
+        first.Hit_Player(60, true, 2);
         Assert.Equal(0, GameManager.numberKill);
-        first.GetComponent<EnemyController>().Hit_Player(60, true, 2);
-        Assert.True(first == null);
+        first.Hit_Player(60, true, 2);
+        first.Hit_Player(60, true, 2);
         Assert.Equal(1, GameManager.numberKill);
+        Host.Frame(0.01f);
+        Assert.True(first == null);
         GameManager.AllEnemy[0].GetComponent<EnemyController>().Hit_Player(100, true, 0);
         Assert.True(GameManager.isBossDeath);
-        Assert.Empty(GameManager.AllEnemy);
         Host.Run(2.6f);
+        Assert.Empty(GameManager.AllEnemy);
         Assert.True(gp.systemWin.activeSelf);
     }
 
