@@ -586,10 +586,14 @@ public class ShopController : MonoBehaviour
 
 
 
-        // Item 3 is paid with real money, so the coin icon is hidden for it.
+        // Item 3 is paid with real money, so the coin icon is hidden for it and shown for the others.
         if (c == 3)
         {
             CoinAnHien.SetActive(false);
+        }
+        else
+        {
+            CoinAnHien.SetActive(true);
         }
 
 
