@@ -19,8 +19,8 @@ public class ShopController : MonoBehaviour
     private PathologicalGames.SpawnPool pool;
 
     int id;
-    int a;
-    int c;
+    int indexGold;
+    int indexItem;
     string currentAnimationName;
 
     readonly string[] AnimationName = { "idle", "skill1", "skill2" };
@@ -92,7 +92,7 @@ public class ShopController : MonoBehaviour
      string[] DesUpgrade1 = { "INCREASE DAMAGE OF THE STAFF", "INCREASE DAMAGE OF THE CLAW", "INCREASE DAMAGE OF THE GUAN DAO", "INCREASE DAMAGE OF THE SWORD", "INCREASE DAMAGE OF THE CLOUD SWORD", "INCREASE DAMAGE OF THE CROSSBOW", "INCREASE DAMAGE OF THE PIKE", "INCREASE DAMAGE OF THE AXE", "INCREASE DAMAGE OF THE ZED" };
     string[] imageItem = { "items_blood a", "items_blood b", "item_dog", "items_tingker bell" };
     /// <summary>
-    /// Parallel to imageItem and DesPriceItem by the item index c; entry 3 is shown as a real-money
+    /// Parallel to imageItem and DesPriceItem by the selected item indexItem; entry 3 is shown as a real-money
     /// price, not coins.
     /// </summary>
     string[] numberPriceItem = { "1000", "5000", "100000", "19,99$" };
@@ -119,7 +119,7 @@ public class ShopController : MonoBehaviour
     public tk2dSprite[] imgWeapon;
     public GameObject EquipOneWeapon;
     public GameObject btnQuipWeapon;
-    int indexbtnSHop;
+    int indexbtnShop;
     /// <summary>
     /// Local positions of the equipped marker, one per weapon index, matching the order of the
     /// weapon list.
@@ -402,10 +402,10 @@ public class ShopController : MonoBehaviour
     public void onClickItemList(tk2dUIItem uiitem)
     {
 		AudioController.Instance.SoundButtonAllGame();
-        c = uiitem.gameObject.GetComponent<SelectItem>().index;
+        indexItem = uiitem.gameObject.GetComponent<SelectItem>().index;
         for (int i = 0; i < 4; i++)
         {
-            if(i==c)
+            if(i==indexItem)
             {
                 ItemUp[i].SetActive(true);
                 ItemDown[i].SetActive(false);
@@ -420,11 +420,11 @@ public class ShopController : MonoBehaviour
     public void onClickGoldList(tk2dUIItem uiitem)
     {
 		AudioController.Instance.SoundButtonAllGame();
-        a = uiitem.gameObject.GetComponent<SelectItem>().index;
-        // Five coin packs; index a picks the product in OnClickBuyCoin.
+        indexGold = uiitem.gameObject.GetComponent<SelectItem>().index;
+        // Five coin packs; indexGold picks the product in OnClickBuyCoin.
         for (int i = 0; i < 5; i++)
         {
-            if(i==a)
+            if(i==indexGold)
             {
                 GoldUp[i].SetActive(true);
                 GoldDown[i].SetActive(false);
@@ -552,8 +552,8 @@ public class ShopController : MonoBehaviour
     public void OnClickBuyCoin(tk2dUIItem uiitem)
     {
 		AudioController.Instance.SoundButtonAllGame();
-		// The product is chosen by the last selected coin pack a. If no pack was clicked, a is 0.
-		switch (a)
+		// The product is chosen by the last selected coin pack indexGold. If no pack was clicked, it is 0.
+		switch (indexGold)
         {
             case 0:
                 InappController.Buy("com.mirorex.stickman.ghost.ninja.warrior.7000golds");
@@ -577,17 +577,17 @@ public class ShopController : MonoBehaviour
     public void OnclickBuyItem(tk2dUIItem uiitem)
     {
         SystemItem.SetActive(true);
-        priceItemInDialog.text = numberPriceItem[c];
+        priceItemInDialog.text = numberPriceItem[indexItem];
         priceItemInDialog.Commit();
-        DesItemInDialog.text = DesPriceItem[c];
+        DesItemInDialog.text = DesPriceItem[indexItem];
         DesItemInDialog.Commit();
-        ImageBuyItem.SetSprite(imageItem[c]);
+        ImageBuyItem.SetSprite(imageItem[indexItem]);
 
 
 
 
         // Item 3 is paid with real money, so the coin icon is hidden for it and shown for the others.
-        if (c == 3)
+        if (indexItem == 3)
         {
             CoinAnHien.SetActive(false);
         }
@@ -601,18 +601,18 @@ public class ShopController : MonoBehaviour
 
     public void OnclickbtnShopWeapon()
     {
-        indexbtnSHop = 0;
+        indexbtnShop = 0;
         checkbtnShop();
     }
     public void OnclickbtnItem()
     {
-        indexbtnSHop = 1;
+        indexbtnShop = 1;
         btnQuipWeapon.SetActive(false);
         checkbtnShop();
     }
     public void OnclickbtnCoin()
     {
-        indexbtnSHop = 2;
+        indexbtnShop = 2;
         btnQuipWeapon.SetActive(false);
         checkbtnShop();
     }
@@ -687,7 +687,7 @@ public class ShopController : MonoBehaviour
     }
     public void ObclickBuyItemInDialog()
     {
-        switch (c)
+        switch (indexItem)
         {
             case 0:
                 // Health potions are capped at 99; at the cap the click does nothing.
@@ -756,7 +756,7 @@ public class ShopController : MonoBehaviour
     {
         for (int i = 0; i < 3; i++)
         {
-            if (i == indexbtnSHop)
+            if (i == indexbtnShop)
             {
                 systemAllShop[i].SetActive(true);
                 btnAllShopON[i].SetActive(true);
