@@ -8,7 +8,7 @@ public class DogGetCoinController : MonoBehaviour
 {
     public GameObject Player;
     private float distance;
-    private float distance1;
+    private float distanceCoin;
     private bool isGetCoin;
     private GameObject _target;
     private GameObject[] Coin;
@@ -116,7 +116,7 @@ public class DogGetCoinController : MonoBehaviour
 
         else if (_target != null)
         {
-            distance1 = Mathf.Abs(transform.position.x - _target.transform.position.x);
+            distanceCoin = Mathf.Abs(transform.position.x - _target.transform.position.x);
             isGetCoin = true;
             // Killed every frame while chasing a coin, so no patrol leg keeps pulling the pet back
             // toward the player.
@@ -186,10 +186,10 @@ public class DogGetCoinController : MonoBehaviour
 
 
 
-            distance1 = Mathf.Abs(transform.position.x - Coin[i].transform.position.x);
+            distanceCoin = Mathf.Abs(transform.position.x - Coin[i].transform.position.x);
 
 
-            if (distance1 < 10.0f)
+            if (distanceCoin < 10.0f)
             {
                 _target = Coin[i];
 
